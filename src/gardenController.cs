@@ -1,0 +1,142 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using  System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine.UI;
+using System;
+
+[System.Serializable]
+public class gardenController : MonoBehaviour {
+	private dataPersistance storedData;
+	private gameResources resources;
+	private int[] obtainedPlayers;
+	public float range;
+	public GameObject pointedBoat;
+	public Vector3 actualPoint;
+	public GameObject startPanel;
+
+	public gardenController(){
+		range = 100.0f;
+	}
+	public virtual void Start () {
+		storedData = GameObject.FindWithTag("dataPersistance").GetComponent(typeof(dataPersistance)) as dataPersistance;
+		resources = GameObject.FindGameObjectWithTag("GameResources").GetComponent(typeof(gameResources)) as gameResources;
+		// Index i in this array matches resources.characters[i]; a value of 1 means that boat is
+		// unlocked.
+		obtainedPlayers = storedData.obtainedPlayers;
+		setUpGarden();
+		StartCoroutine( backIn());
+	}
+	
+	public virtual void Update () {
+		RaycastHit hit=default(RaycastHit);
+		Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+		
+		
+		Debug.DrawRay(mouseRay.origin,mouseRay.direction * this.range,Color.green);
+		
+		
+		// actualPoint only updates while the ray hits something, so a dragged boat stays at the
+		// last hit point when the cursor leaves every collider.
+		if(Physics.Raycast(mouseRay,out hit,this.range))
+		{
+			
+			actualPoint=hit.point;
+			if(hit.collider.gameObject.tag=="Player" && Input.GetMouseButtonDown(0))
+			{
+				Debug.Log("Hit a boat");
+				pointedBoat= hit.collider.gameObject;
+			}
+		}
+		
+		// The boat keeps its own height and only follows x and z, so it slides over the ground
+		// instead of climbing the surface under the cursor.
+		if(pointedBoat!=null){
+		Transform pBoatTransform =  pointedBoat.GetComponent(typeof(Transform)) as Transform;
+		pBoatTransform.position = new Vector3(actualPoint.x,pBoatTransform.position.y,actualPoint.z);
+		if(Input.GetMouseButtonUp(0)){
+			pointedBoat=null;
+			}
+		}
+		}
+	public virtual void setUpGarden (){
+		Debug.Log("setting up obtainables");
+		Vector3 movX;
+		movX=new Vector3(4.30f,0,0);
+		
+		Vector3 movZ;
+		Vector3 startTwo;
+		startTwo = new Vector3(-5.8f, 7.8f, -13.54f);
+		
+		movZ = new Vector3(0,0,-6.17f);
+		Vector3 actualPos;
+		actualPos = new Vector3(-5.8f, 7.8f, -13.54f);
+		// Boats are laid out 4.30 apart along x starting at -5.8; positions -5.8, -1.5 and 2.8 are
+		// below 3, and the next step reaches 7.1.
+		for (int i = 0; i < obtainedPlayers.Length; i++){
+			Debug.Log("Obtainable number "+i.ToString());
+			if (obtainedPlayers[i]==1){
+				Debug.Log("Got this one!");
+				GameObject gob = Instantiate(resources.characters[i],actualPos, Quaternion.identity);
+				if(actualPos.x<3)
+				{
+					actualPos+=movX;	
+				}
+				else{
+					// Once x is 3 or more, the next boat starts a second row at z -13.54 + 6.17 =
+					// -7.37; every later boat keeps stepping x along that row.
+					actualPos = startTwo;
+					actualPos -= movZ;
+				}
+				playerController pc = gob.GetComponent(typeof(playerController)) as playerController;
+				Transform gobTransform = gob.GetComponent(typeof(Transform)) as Transform;
+				Rigidbody gobRb = gob.GetComponent(typeof(Rigidbody)) as Rigidbody;
+				Collider gobCol = gob.GetComponent(typeof(Collider)) as Collider;
+				gob.AddComponent(typeof(storagePlayer));
+				pc.enabled= false;
+				// The gameplay controller is removed because it looks up the on-screen buttons and
+				// game controller by tag, which this scene does not need.
+				Destroy(pc);
+				gobTransform.eulerAngles = (gobTransform.eulerAngles + new Vector3(90,0,0));
+				gobTransform.localScale*=1.2f;
+				
+				
+			}
+		}
+	}
+	public virtual IEnumerator backIn(){
+		Image startPanelImg = startPanel.GetComponent(typeof(Image)) as Image;
+		// Lerping 3.5% per frame toward transparent only approaches zero, so the loop stops at
+		// half alpha and then hides the panel.
+		while(startPanelImg.color.a>0.5f){
+		startPanelImg.color = Color32.Lerp(startPanelImg.color, new Color32(0,0,0,0), 0.035f);
+		
+		yield return null;
+		
+		}
+		startPanel.SetActive(false);
+	}
+	public virtual IEnumerator BlackOut(){
+		Debug.Log("Im in BlackOut");
+		startPanel.SetActive(true);
+		
+		Image startPanelImg = startPanel.GetComponent(typeof(Image)) as Image;
+		
+		// Mathf.Repeat wraps time into 0..1.7, so the loop ends when the wrapped time passes 1.5,
+		// which can take anywhere from 0 to 1.5 seconds depending on when it starts.
+		float blackoutTime = Mathf.Repeat (Time.time,1.7f);
+		while(blackoutTime<1.5f)
+		{
+		startPanelImg.color = Color.Lerp(startPanelImg.color, Color.black, 0.035f);
+		blackoutTime = Mathf.Repeat(Time.time,1.7f);
+
+		yield return null;
+		}
+		Debug.Log("Im OUT of BlackOut");
+	}
+	public virtual void BackToMenu(){
+		StartCoroutine( BlackOut() );
+		Application.LoadLevel(0);
+	}
+	public virtual void Main(){}
+}

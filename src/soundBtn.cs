@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+[System.Serializable]
+public class soundBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler {
+	/// <summary>
+	/// A menu button that only plays sounds: a hover clip on enter and a click clip on release.
+	/// </summary>
+	private bool touched;
+	private int pointerID;
+	private AudioSource aud;
+	public AudioClip[] audClips;
+	public virtual void Start () {
+		aud = GetComponent(typeof(AudioSource)) as AudioSource;
+	}
+	public virtual void OnPointerEnter (PointerEventData data ){
+		
+		aud.clip = audClips[0];
+		aud.Play();
+	}
+	public virtual void OnPointerDown (PointerEventData data ){
+		if(!touched)
+		{
+			touched = true;
+			pointerID = data.pointerId;
+		}
+	}
+	public virtual void OnPointerUp (PointerEventData data ){
+		// pointerID starts at 0 and touched is never reset, so only the first pointer that pressed
+		// can trigger the click sound afterwards.
+		if(data.pointerId == pointerID)
+		{
+			aud.clip = audClips[1];
+			aud.Play();
+		}
+	}
+}
