@@ -196,7 +196,7 @@ public class JobTests
 	{
 		var s = new Session();
 		s.Play();
-		Session.Spawn(Session.Resources.fishes[0], 1.5f);
+		Session.Spawn(Session.Resources.fishes[0], 1);
 		s.Lose();
 		string score = Session.Get<Text>("Score").text;
 		Assert.False(Session.Get<playerController>("Boat0").enabled);
