@@ -23,16 +23,16 @@ public class buoy : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Speed is chosen by exact GameObject name, so a renamed or "(Clone)"-suffixed instance keeps
-	/// its inspector speed.
+	/// Speed is chosen by the prefab's name, which a spawned "(Clone)" keeps at its start; an
+	/// instance named otherwise keeps its inspector speed.
 	/// </summary>
 	public void checkVelocity()
 	{
-		if (gameObject.name == "Seagull")
+		if (gameObject.name.StartsWith("Seagull"))
 			speed = gc.seagullIncSpeed;
-		else if (gameObject.name == "motorBoat")
+		else if (gameObject.name.StartsWith("motorBoat"))
 			speed = gc.motorboatIncSpeed;
-		else if (gameObject.name == "TinyLightBuoy2")
+		else if (gameObject.name.StartsWith("TinyLightBuoy2"))
 			speed = gc.buoyIncSpeed;
 	}
 }

@@ -35,10 +35,8 @@ public class creditsController : MonoBehaviour
 	}
 
 	public void BackToMenu(){
+		// BlackOut loads the menu once the fade is done.
 		StartCoroutine(BlackOut ());
-		// LoadLevel runs right after the coroutine starts, so the fade only gets to run its first
-		// step.
-		Application.LoadLevel (0);
 	}
 
 	public IEnumerator BlackOut()
@@ -47,16 +45,17 @@ public class creditsController : MonoBehaviour
 		startPanel.SetActive (true);
 		Image startPanelImg = startPanel.GetComponent<Image>();
 
-		// Phase of Time.time within a 1.7 second cycle, so the wait ends whenever the phase passes
-		// 1.5, not after a fixed duration.
-		float blackoutTime = Mathf.Repeat (Time.time, 1.7f);
+		// Seconds since the fade began, so it lasts 1.5 seconds.
+		float startTime = Time.time;
+		float blackoutTime = 0;
 		while (blackoutTime < 1.5f) 
 		{ 
 			startPanelImg.color = Color.Lerp(startPanelImg.color, Color.black, 0.035f);
-			blackoutTime = Mathf.Repeat (Time.time, 1.7f);
+			blackoutTime = Time.time - startTime;
 			yield return null;
 		}
 		Debug.Log ("Im OUT of BlackOut");
+		Application.LoadLevel (0);
 	}
 
 	public IEnumerator backIn()

@@ -15,7 +15,7 @@ public class PlayerData
 
 /// <summary>
 /// Only PlayerData and int[] may be rebuilt from the save file; any other type name aborts loading
-/// with an exception.
+/// with an exception, which Load turns into the first-run values.
 /// </summary>
 sealed class PlayerDataBinder : SerializationBinder
 {
@@ -81,16 +81,21 @@ public class dataPersistance : MonoBehaviour
 
 	public void Load() {
 
+		PlayerData data = null;
 		if(File.Exists(Application.persistentDataPath + "/playerInfo.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			// The binder is set only for loading; Save writes the same two types.
 			bf.Binder = new PlayerDataBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
-			// A damaged or foreign file throws here and leaves the stream open.
-			PlayerData data = (PlayerData)bf.Deserialize(file);
-			file.Close();		
-			
+			// A damaged or foreign file is refused: the stream is closed and the first-run values
+			// below are used.
+			try { data = (PlayerData)bf.Deserialize(file); }
+			catch (SerializationException) { }
+			finally { file.Close(); }
+		}
+		if(data != null)
+		{
 			selectedPlayer = data.selectedPlayer;
 			maxScore = data.maxScore;
 			fishesAmount = data.fishesAmount;

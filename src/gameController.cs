@@ -221,28 +221,31 @@ public class gameController : MonoBehaviour
 		panel.SetActive(true);
 
 		Image startPanelImg = panel.GetComponent<Image>();
-		float blackoutTime = Mathf.Repeat (Time.time, 1.7f);
+		// Seconds since the fade began, so it lasts 1.5 seconds.
+		float startTime = Time.time;
+		float blackoutTime = 0;
 
 		while (blackoutTime < 1.5f)
 		{ 
 			startPanelImg.color = Color.Lerp(startPanelImg.color, Color.black, 0.035f);
-			blackoutTime = Mathf.Repeat (Time.time, 1.7f);
+			blackoutTime = Time.time - startTime;
 			yield return null;
 		}
 		Debug.Log ("Im OUT of BlackOut");
+		Application.LoadLevel(0);
 	}
 
 	public IEnumerator DamagePlayer(int damage)
 	{
 		// The target drops at once; the bar then steps down one point per frame, so overlapping
-		// hits each lerp to their own target.
+		// hits each lerp to their own target, and stops at the slider's minimum.
 		playerHealthReal = playerHealthReal - damage;
 		yield return StartCoroutine(LerpDamage(playerHealthReal));
 	}
 
 	public IEnumerator LerpDamage(int newHealth)
 	{
-		while (playerHealth.value > newHealth) 
+		while (playerHealth.value > Mathf.Max(newHealth, playerHealth.minValue)) 
 		{	
 			playerHealth.value--;
 
@@ -401,7 +404,6 @@ public class gameController : MonoBehaviour
 	public void BackToMenu()
 	{
 		StartCoroutine(BlackOut());
-		Application.LoadLevel(0);
 	}
 
 	public void Restart()

@@ -122,21 +122,21 @@ public class gardenController : MonoBehaviour {
 		
 		Image startPanelImg = startPanel.GetComponent(typeof(Image)) as Image;
 		
-		// Mathf.Repeat wraps time into 0..1.7, so the loop ends when the wrapped time passes 1.5,
-		// which can take anywhere from 0 to 1.5 seconds depending on when it starts.
-		float blackoutTime = Mathf.Repeat (Time.time,1.7f);
+		// Seconds since the fade began, so it lasts 1.5 seconds.
+		float startTime = Time.time;
+		float blackoutTime = 0;
 		while(blackoutTime<1.5f)
 		{
 		startPanelImg.color = Color.Lerp(startPanelImg.color, Color.black, 0.035f);
-		blackoutTime = Mathf.Repeat(Time.time,1.7f);
+		blackoutTime = Time.time - startTime;
 
 		yield return null;
 		}
 		Debug.Log("Im OUT of BlackOut");
+		Application.LoadLevel(0);
 	}
 	public virtual void BackToMenu(){
 		StartCoroutine( BlackOut() );
-		Application.LoadLevel(0);
 	}
 	public virtual void Main(){}
 }

@@ -18,8 +18,7 @@ public class menuBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IP
 		aud.Play();
 	}
 	public virtual void OnPointerDown (PointerEventData data ){
-		// Only the first pointer is recorded; touched is never cleared, so later presses keep the
-		// first pointer id.
+		// Only the first pointer is recorded until it lifts.
 		if(!touched)
 		{
 			touched = true;
@@ -31,6 +30,7 @@ public class menuBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IP
 		// lifting elsewhere does not trigger the button.
 		if(data.pointerId == pointerID)
 		{
+			touched = false;
 			aud.clip = audClips[1];
 			aud.Play();
 			if(gameObject.name=="Play"){

@@ -21,6 +21,7 @@ public class playerTemp : MonoBehaviour {
 	public float buoyHit;
 	public float sharkHit;
 	public float motorBoatHit;
+	private bool jumpPressed;
 	
 	public virtual void Start () {
 		rightBtn = GameObject.FindWithTag("RightBtn").GetComponent(typeof(movementBtn)) as movementBtn;
@@ -32,6 +33,13 @@ public class playerTemp : MonoBehaviour {
 		VMove = 0;
 		rb =  GetComponent(typeof(Rigidbody)) as Rigidbody;
 		rightRot = Quaternion.Euler(90,0,0);
+	}
+	
+	public virtual void Update () {
+		// The key is down for one rendered frame, which may run no physics step, so the press is
+		// kept for the next FixedUpdate; a press while paused is not.
+		if (Input.GetKeyDown("space") && Time.timeScale > 0)
+			jumpPressed = true;
 	}
 	
 	public virtual void FixedUpdate () {
@@ -46,12 +54,13 @@ public class playerTemp : MonoBehaviour {
 			MovePerSecond = new Vector3(h,0,v)*Speed*Time.deltaTime;
 			transform.position+= MovePerSecond;
 		}
-		if (Input.GetKeyDown("space") && onGround) {
+		if (jumpPressed && onGround) {
             rb.AddForce(Vector3.forward*jump,ForceMode.Impulse);
 			// The up button is cleared here even though only the space key triggers the jump.
 			upBtn.active = false;
 			onGround = false;
 		}	
+		jumpPressed = false;
 		
 		// The x range starts at -8.65, narrower than playerController's -15.65.
 		transform.position = new Vector3(Mathf.Clamp (transform.position.x,-8.65f,3.38f),

@@ -26,10 +26,10 @@ public class soundBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 		}
 	}
 	public virtual void OnPointerUp (PointerEventData data ){
-		// pointerID starts at 0 and touched is never reset, so only the first pointer that pressed
-		// can trigger the click sound afterwards.
+		// Only the pointer that pressed plays the click; its release frees the button for the next.
 		if(data.pointerId == pointerID)
 		{
+			touched = false;
 			aud.clip = audClips[1];
 			aud.Play();
 		}

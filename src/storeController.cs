@@ -174,16 +174,16 @@
 			Debug.Log ("Im in BlackOut");
 			startPanel.SetActive (true);
 			Image startPanelImg = startPanel.GetComponent<Image> ();
-			// The loop ends when the 1.7 s cycle phase of Time.time reaches 1.5 or more, so its
-			// length depends on the clock. At Time.time 3.0 the phase is 1.3, and the loop ends
-			// about 0.2 s later.
-			float blackoutTime = Mathf.Repeat(Time.time, 1.7f);
+			// Seconds since the fade began, so it lasts 1.5 seconds.
+			float startTime = Time.time;
+			float blackoutTime = 0;
 			while(blackoutTime < 1.5f){
 				startPanelImg.color = Color.Lerp(startPanelImg.color, Color.black, 0.035f);
-				blackoutTime = Mathf.Repeat(Time.time, 1.7f);
+				blackoutTime = Time.time - startTime;
 				yield return null;
 			}
 			Debug.Log ("Im OUT of BlackOut");
+			Application.LoadLevel(0);
 		}
 
 		public virtual void SelectPlayer (){
@@ -302,7 +302,6 @@
 
 		public virtual void BackToMenu(){
 			StartCoroutine (BlackOut ());
-			Application.LoadLevel(0);
 		}
 
 		public virtual void checkLocks(){

@@ -15,7 +15,7 @@ public class JobTests
 		var s = new Session();
 		Assert.Equal(0, Application.loadedLevel);
 		GameObject[] kept = keptTags.Select(GameObject.FindWithTag).ToArray();
-		s.Do("press Shop", "wait 1", "press Back", "wait 0.1");
+		s.Do("press Shop", "wait 1", "press Back", "wait 1.6");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(kept, keptTags.Select(GameObject.FindWithTag));
 		Assert.All(keptTags, tag => Assert.Single(Engine.Live(), g => g.CompareTag(tag)));
@@ -49,7 +49,7 @@ public class JobTests
 		{
 			s = new Session(s.folder);
 			Assert.Equal("12.50", Session.Get<Text>("BestScore").text);
-			Assert.NotNull(Session.Find("Boat2"));
+			Assert.NotNull(Session.Find("Boat2(Clone)"));
 			s.Do("enter " + button);
 			Assert.Equal("hover", Session.Get<AudioSource>(button).clip.name);
 			s.Do("press " + button);
@@ -71,7 +71,7 @@ public class JobTests
 		s.Do("press Play", "wait 0.52");
 		Assert.Equal(health, Session.Get<Slider>("Health").value);
 		Assert.Equal(health.ToString(), Session.Get<Text>("HealthText").text);
-		Assert.Equal(Session.Find("StartPos").transform.position.x, Session.Find("Boat" + character).transform.position.x);
+		Assert.Equal(Session.Find("StartPos").transform.position.x, Session.Find("Boat" + character + "(Clone)").transform.position.x);
 		Assert.Equal("portrait" + character, Session.Get<Image>("Portrait").sprite.name);
 		Assert.InRange(Session.Get<Image>("Panel").color.a, 0.5f, 1f);
 		s.Do("wait 1");
@@ -84,12 +84,12 @@ public class JobTests
 	{
 		var s = new Session();
 		s.Play();
-		Transform boat = Session.Find("Boat0").transform;
+		Transform boat = Session.Find("Boat0(Clone)").transform;
 		float x = boat.position.x;
 		s.Do("down RightBtn", "wait 0.5");
 		Assert.True(boat.position.x > x);
 		s.Do("up RightBtn", "down UpBtn");
-		Assert.Equal("jump", Session.Get<AudioSource>("Boat0").clip.name);
+		Assert.Equal("jump", Session.Get<AudioSource>("Boat0(Clone)").clip.name);
 		s.Do("up UpBtn", "wait 0.3", "down UpBtn", "wait 0.1");
 		// In the air the press waits: no second jump.
 		Assert.True(Session.Get<movementBtn>("UpBtn").active);
@@ -97,13 +97,13 @@ public class JobTests
 		int plain = FramesToLand(s, "wait 0");
 		int fast = FramesToLand(s, "down DownBtn");
 		Assert.True(fast < plain);
-		Assert.Equal("splash", Session.Get<AudioSource>("Boat0").clip.name);
+		Assert.Equal("splash", Session.Get<AudioSource>("Boat0(Clone)").clip.name);
 		Assert.Equal(-12.08f, boat.position.z, 0.05f);
 	}
 
 	static int FramesToLand(Session s, string whileInTheAir)
 	{
-		var pc = Session.Get<playerController>("Boat0");
+		var pc = Session.Get<playerController>("Boat0(Clone)");
 		s.Do("down UpBtn", "up UpBtn", whileInTheAir);
 		int frames = 0;
 		for (; !pc.onGround; frames++)
@@ -118,9 +118,9 @@ public class JobTests
 		var s = new Session();
 		s.Play();
 		gameController gc = Session.Controller;
-		GameObject first = Session.Find(Session.Resources.enemies[gc.enemyNumber].name);
+		GameObject first = Session.Find(Session.Resources.enemies[gc.enemyNumber].name + "(Clone)");
 		float speed = first.GetComponent<buoy>().speed;
-		Assert.Equal(first.name == "TinyLightBuoy2" ? -1 : -3, speed);
+		Assert.Equal(first.name == "TinyLightBuoy2(Clone)" ? -1 : -3, speed);
 		Assert.Equal(gc.enemiesSpawn[gc.enemyNumber].position.z, first.transform.position.z, 0.1f);
 		Assert.Equal(14 + speed * Time.timeSinceLevelLoad, first.transform.position.x, 0.1f);
 
@@ -140,12 +140,12 @@ public class JobTests
 	{
 		var s = new Session();
 		s.Play();
-		Transform boat = Session.Find("Boat0").transform;
+		Transform boat = Session.Find("Boat0(Clone)").transform;
 		float x = boat.position.x;
 		Session.Spawn(Session.Resources.enemies[0], 2.5f);
 		s.Until(() => Session.Get<Slider>("Health").value < 100);
 		Assert.Equal(80, Session.Controller.playerHealthReal);
-		Assert.Equal("hitWood", Session.Get<AudioSource>("Boat0").clip.name);
+		Assert.Equal("hitWood", Session.Get<AudioSource>("Boat0(Clone)").clip.name);
 		Assert.Equal("hurt0", Session.Get<Image>("Portrait").sprite.name);
 		Assert.Equal(new Color32(203, 91, 58, 255), (Color32)Session.Get<Image>("Fill").color);
 		s.Do("wait 1");
@@ -166,15 +166,15 @@ public class JobTests
 		s.Play();
 		GameObject swimmer = Session.Spawn(Session.Resources.fishes[2], 10);
 		Session.Spawn(Session.Resources.fishes[2], 1.5f);
-		s.Until(() => Session.Find("gotFish3") != null);
+		s.Until(() => Session.Find("gotFish3(Clone)") != null);
 		Assert.Equal(1, Session.Controller.fish3Count);
 		Assert.Equal(new[] { 0, 0, 1 }, Session.Data.fishesAmount);
 		Assert.Equal("jumping", swimmer.GetComponent<Animator>().state);
 		s.Do("wait 0.1");
-		Assert.InRange(Session.Get<Renderer>("gotFish3").material.color.a, 0.01f, 0.9f);
+		Assert.InRange(Session.Get<Renderer>("gotFish3(Clone)").material.color.a, 0.01f, 0.9f);
 		Assert.Equal(1, Session.Resources.fishes[2].GetComponent<fish3>().gotFish.GetComponent<Renderer>().material.color.a);
 		s.Do("wait 1");
-		Assert.Null(Session.Find("gotFish3"));
+		Assert.Null(Session.Find("gotFish3(Clone)"));
 	}
 
 	[Fact]
@@ -199,7 +199,7 @@ public class JobTests
 		Session.Spawn(Session.Resources.fishes[0], 1);
 		s.Lose();
 		string score = Session.Get<Text>("Score").text;
-		Assert.False(Session.Get<playerController>("Boat0").enabled);
+		Assert.False(Session.Get<playerController>("Boat0(Clone)").enabled);
 		Assert.Equal("loseMusic", Session.Get<AudioSource>("gameController").clip.name);
 		Assert.NotNull(Session.Find("ResultPanel"));
 		Assert.Equal("", Session.Get<Text>("Result1").text);
@@ -251,7 +251,7 @@ public class JobTests
 		}
 		s.Lose();
 		s.Until(() => Session.Find("Menu") != null);
-		s.Do("press Menu");
+		s.Do("press Menu", "wait 1.6");
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
@@ -263,11 +263,11 @@ public class JobTests
 		Session.Data.maxScore = 10;
 		s.Do("press Shop", "wait 1");
 		Assert.Equal("x 6", Session.Get<Text>("Fish1").text);
-		Assert.Equal(Session.Find("Character0").transform, Session.Find("Mark").transform.parent);
+		Assert.Equal(Session.Find("Character0").transform, Session.Find("Mark(Clone)").transform.parent);
 		Assert.Null(Session.Find("Lock0"));
 		s.Do("press Character1");
-		Assert.NotNull(Session.Find("Boat1"));
-		Assert.Null(Session.Find("Boat0"));
+		Assert.NotNull(Session.Find("Boat1(Clone)"));
+		Assert.Null(Session.Find("Boat0(Clone)"));
 		Assert.Equal("Buy!", Session.Get<Text>("Select").text);
 		Assert.Equal("x 5", Session.Get<Text>("Fish1Cost").text);
 		s.Do("press Select");
@@ -276,8 +276,8 @@ public class JobTests
 		Assert.Equal("opened", Session.Get<Animator>("Lock1").state);
 		Assert.Null(Session.Find("Cost"));
 		s.Do("press Select");
-		Assert.Equal(Session.Find("Character1").transform, Session.Find("Mark").transform.parent);
-		s.Do("press Back", "wait 0.1");
+		Assert.Equal(Session.Find("Character1").transform, Session.Find("Mark(Clone)").transform.parent);
+		s.Do("press Back", "wait 1.6");
 		Assert.Equal(0, Application.loadedLevel);
 
 		new Session(s.folder);
@@ -318,7 +318,7 @@ public class JobTests
 		Assert.True(boat.GetComponent<Collider>().isTrigger);
 		Assert.Null(boat.GetComponent<playerController>());
 		s.Do("wait 6.5");
-		Assert.All(Engine.Live().Where(g => g.CompareTag("Player")), b => Assert.Contains(b.name, new[] { "Boat0", "Boat3" }));
+		Assert.All(Engine.Live().Where(g => g.CompareTag("Player")), b => Assert.Contains(b.name, new[] { "Boat0(Clone)", "Boat3(Clone)" }));
 		Assert.Equal(2, Engine.Live().Count(g => g.CompareTag("Player")));
 	}
 

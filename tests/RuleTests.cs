@@ -15,12 +15,23 @@ public class RuleTests
 	class Intruder { }
 
 	[Fact]
-	public void A_save_holding_another_type_is_refused()
+	public void A_damaged_or_foreign_save_is_closed_and_gives_the_first_run_values()
 	{
-		string folder = Directory.CreateTempSubdirectory().FullName;
-		using (FileStream file = File.Create(Path.Combine(folder, "playerInfo.dat")))
+		var s = new Session();
+		Session.Data.fishesAmount[0] = 4;
+		Session.Data.Save();
+		string path = Path.Combine(s.folder, "playerInfo.dat");
+		File.WriteAllBytes(path, File.ReadAllBytes(path)[..60]);
+		new Session(s.folder);
+		Assert.Equal(new int[3], Session.Data.fishesAmount);
+		Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0 }, Session.Data.obtainedPlayers);
+		File.Open(path, FileMode.Open).Close();
+
+		using (FileStream file = File.Create(path))
 			new BinaryFormatter().Serialize(file, new Intruder());
-		Assert.Throws<SerializationException>(() => new Session(folder));
+		new Session(s.folder);
+		Assert.Equal(new int[3], Session.Data.fishesAmount);
+		File.Open(path, FileMode.Open).Close();
 	}
 
 	[Theory]
@@ -79,7 +90,7 @@ public class RuleTests
 	{
 		var s = new Session();
 		s.Play();
-		Transform boat = Session.Find("Boat0").transform;
+		Transform boat = Session.Find("Boat0(Clone)").transform;
 		var pc = boat.GetComponent<playerController>();
 		s.Do("down LeftBtn");
 		s.Until(() => boat.position.x < -15);
@@ -99,8 +110,8 @@ public class RuleTests
 		var seen = new HashSet<GameObject>();
 		s.Until(() => { seen.UnionWith(Engine.Live().Where(g => g.name.StartsWith("fish"))); return seen.Count >= 150; }, 30);
 		double Share(string name) => seen.Count(g => g.name == name) / (double)seen.Count;
-		Assert.InRange(Share("fish1"), 0.35, 0.65);
-		Assert.InRange(Share("fish2"), 0.16, 0.44);
-		Assert.InRange(Share("fish3"), 0.08, 0.32);
+		Assert.InRange(Share("fish1(Clone)"), 0.35, 0.65);
+		Assert.InRange(Share("fish2(Clone)"), 0.16, 0.44);
+		Assert.InRange(Share("fish3(Clone)"), 0.08, 0.32);
 	}
 }

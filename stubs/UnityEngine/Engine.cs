@@ -23,6 +23,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object moved))
 							f.SetValue(c, moved);
+			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.Wake(copy);

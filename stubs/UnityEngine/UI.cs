@@ -16,9 +16,9 @@ namespace UnityEngine.UI
 	public class Slider : Behaviour
 	{
 		float current;
-		public float maxValue = 1;
+		public float minValue, maxValue = 1;
 
-		public float value { get => current; set => current = Mathf.Clamp(value, 0, maxValue); }
+		public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
 	}
 }
 
