@@ -95,7 +95,7 @@ public class creditsController : MonoBehaviour
 			int obtainedNumber = UnityEngine.Random.Range(0, actualObjSize);
 			int actualNumber = actualObjPlayers[obtainedNumber];
 			float waitTime = UnityEngine.Random.Range(5.3f, 6.5f);
-			GameObject obtainedPlayer = Instantiate(resources.characters[actualNumber], obtainedPos.position, obtainedPos.rotation) as GameObject;
+			GameObject obtainedPlayer = Instantiate(resources.characters[actualNumber], obtainedPos.position, obtainedPos.rotation);
 			playerController obtainedScript = obtainedPlayer.GetComponent<playerController>();
 			Rigidbody obtainedRB = obtainedPlayer.GetComponent<Rigidbody>();
 			Collider obtainedCollider = obtainedPlayer.GetComponent<Collider>();

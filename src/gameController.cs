@@ -114,7 +114,7 @@ public class gameController : MonoBehaviour
 		panelImage = panel.GetComponent<Image>();
 		// The selected player index also indexes characters and characterSprites, so those arrays
 		// must follow the same order.
-		playerObj = Instantiate(resources.characters[playerNumber], startPos.position, resources.characters[playerNumber].GetComponent<Transform>().rotation) as GameObject;
+		playerObj = Instantiate(resources.characters[playerNumber], startPos.position, resources.characters[playerNumber].GetComponent<Transform>().rotation);
 		playerLB.sprite = resources.characterSprites[playerNumber];
 		playerCtrl = playerObj.GetComponent<playerController>();
 		playerHealth.value = playerHealth.maxValue;

@@ -19,8 +19,8 @@ public class gardenController : MonoBehaviour {
 		range = 100.0f;
 	}
 	public virtual void Start () {
-		storedData = GameObject.FindWithTag("dataPersistance").GetComponent(typeof(dataPersistance)) as dataPersistance;
-		resources = GameObject.FindGameObjectWithTag("GameResources").GetComponent(typeof(gameResources)) as gameResources;
+		storedData = GameObject.FindWithTag("dataPersistance").GetComponent<dataPersistance>();
+		resources = GameObject.FindGameObjectWithTag("GameResources").GetComponent<gameResources>();
 		// Index i in this array matches resources.characters[i]; a value of 1 means that boat is
 		// unlocked.
 		obtainedPlayers = storedData.obtainedPlayers;
@@ -52,7 +52,7 @@ public class gardenController : MonoBehaviour {
 		// The boat keeps its own height and only follows x and z, so it slides over the ground
 		// instead of climbing the surface under the cursor.
 		if(pointedBoat!=null){
-		Transform pBoatTransform =  pointedBoat.GetComponent(typeof(Transform)) as Transform;
+		Transform pBoatTransform =  pointedBoat.GetComponent<Transform>();
 		pBoatTransform.position = new Vector3(actualPoint.x,pBoatTransform.position.y,actualPoint.z);
 		if(Input.GetMouseButtonUp(0)){
 			pointedBoat=null;
@@ -88,10 +88,10 @@ public class gardenController : MonoBehaviour {
 					actualPos = startTwo;
 					actualPos -= movZ;
 				}
-				playerController pc = gob.GetComponent(typeof(playerController)) as playerController;
-				Transform gobTransform = gob.GetComponent(typeof(Transform)) as Transform;
-				Rigidbody gobRb = gob.GetComponent(typeof(Rigidbody)) as Rigidbody;
-				Collider gobCol = gob.GetComponent(typeof(Collider)) as Collider;
+				playerController pc = gob.GetComponent<playerController>();
+				Transform gobTransform = gob.GetComponent<Transform>();
+				Rigidbody gobRb = gob.GetComponent<Rigidbody>();
+				Collider gobCol = gob.GetComponent<Collider>();
 				gob.AddComponent(typeof(storagePlayer));
 				pc.enabled= false;
 				// The gameplay controller is removed because it looks up the on-screen buttons and
@@ -105,7 +105,7 @@ public class gardenController : MonoBehaviour {
 		}
 	}
 	public virtual IEnumerator backIn(){
-		Image startPanelImg = startPanel.GetComponent(typeof(Image)) as Image;
+		Image startPanelImg = startPanel.GetComponent<Image>();
 		// Lerping 3.5% per frame toward transparent only approaches zero, so the loop stops at
 		// half alpha and then hides the panel.
 		while(startPanelImg.color.a>0.5f){
@@ -120,7 +120,7 @@ public class gardenController : MonoBehaviour {
 		Debug.Log("Im in BlackOut");
 		startPanel.SetActive(true);
 		
-		Image startPanelImg = startPanel.GetComponent(typeof(Image)) as Image;
+		Image startPanelImg = startPanel.GetComponent<Image>();
 		
 		// Seconds since the fade began, so it lasts 1.5 seconds.
 		float startTime = Time.time;

@@ -9,8 +9,8 @@ public class menuBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IP
 	public AudioClip[] audClips;
 	private menuController mc;
 	public virtual void Start () {
-		aud = GetComponent(typeof(AudioSource)) as AudioSource;
-		mc = GameObject.FindWithTag("MenuController").GetComponent(typeof(menuController)) as menuController;
+		aud = GetComponent<AudioSource>();
+		mc = GameObject.FindWithTag("MenuController").GetComponent<menuController>();
 	}
 	public virtual void OnPointerEnter (PointerEventData data ){
 		

@@ -23,26 +23,26 @@ public class menuController : MonoBehaviour {
 	
 	
 	public virtual void Start () {
-		storedData = GameObject.FindWithTag("dataPersistance").GetComponent(typeof(dataPersistance)) as dataPersistance;
-		resources = GameObject.FindGameObjectWithTag("GameResources").GetComponent(typeof(gameResources)) as gameResources;
+		storedData = GameObject.FindWithTag("dataPersistance").GetComponent<dataPersistance>();
+		resources = GameObject.FindGameObjectWithTag("GameResources").GetComponent<gameResources>();
 		selectedPlayer = storedData.selectedPlayer;
 		
-		playerObj = (UnityEngine.Object.Instantiate(resources.characters[selectedPlayer], playerPos.position, playerPos.rotation)) as GameObject;
+		playerObj = Instantiate(resources.characters[selectedPlayer], playerPos.position, playerPos.rotation);
 		// The clone stays inactive while its components are changed, so its scripts do not run
 		// with their original settings before being disabled.
 		playerObj.active = false;
-		Transform playerT  = playerObj.GetComponent(typeof(Transform)) as Transform;
+		Transform playerT  = playerObj.GetComponent<Transform>();
 		playerT.localScale *= 1.3f;
-		panelImage = panel.GetComponent(typeof(Image)) as Image;
+		panelImage = panel.GetComponent<Image>();
 		// The score is shown with two decimals, so 12.5 displays as 12.50.
 		score.text = storedData.maxScore.ToString("f2");
-		startPanelAnim = startPanel.GetComponent(typeof(Animator)) as Animator;
+		startPanelAnim = startPanel.GetComponent<Animator>();
 		
 		playerController playerPC;
-		playerPC = playerObj.GetComponent(typeof(playerController)) as playerController;
+		playerPC = playerObj.GetComponent<playerController>();
 		playerPC.enabled = false;
 		AudioSource playerAS;
-		playerAS = playerObj.GetComponent(typeof(AudioSource)) as AudioSource;
+		playerAS = playerObj.GetComponent<AudioSource>();
 		playerAS.enabled= false;
 		Destroy(playerAS);
 		playerObj.active = true;

@@ -29,17 +29,17 @@ public class playerController : MonoBehaviour {
 	private int checkSound;
 	
 	public virtual void Start () {
-		rightBtn = GameObject.FindWithTag("RightBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		leftBtn = GameObject.FindWithTag("LeftBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		upBtn = GameObject.FindWithTag("UpBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		downBtn = GameObject.FindWithTag("DownBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		gc = GameObject.FindWithTag("GameController").GetComponent(typeof(gameController)) as gameController;
+		rightBtn = GameObject.FindWithTag("RightBtn").GetComponent<movementBtn>();
+		leftBtn = GameObject.FindWithTag("LeftBtn").GetComponent<movementBtn>();
+		upBtn = GameObject.FindWithTag("UpBtn").GetComponent<movementBtn>();
+		downBtn = GameObject.FindWithTag("DownBtn").GetComponent<movementBtn>();
+		gc = GameObject.FindWithTag("GameController").GetComponent<gameController>();
 		checkSound = 0;
 		onGround = true;
 		HMove = 0;
 		VMove = 0;
-		rb =  GetComponent(typeof(Rigidbody)) as Rigidbody;
-		aud = GetComponent(typeof(AudioSource)) as AudioSource;
+		rb =  GetComponent<Rigidbody>();
+		aud = GetComponent<AudioSource>();
 		rightRot = Quaternion.Euler(90,0,0);
 	}
 	

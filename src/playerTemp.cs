@@ -24,14 +24,14 @@ public class playerTemp : MonoBehaviour {
 	private bool jumpPressed;
 	
 	public virtual void Start () {
-		rightBtn = GameObject.FindWithTag("RightBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		leftBtn = GameObject.FindWithTag("LeftBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		upBtn = GameObject.FindWithTag("UpBtn").GetComponent(typeof(movementBtn)) as movementBtn;
-		gc = GameObject.FindWithTag("GameController").GetComponent(typeof(gameController)) as gameController;
+		rightBtn = GameObject.FindWithTag("RightBtn").GetComponent<movementBtn>();
+		leftBtn = GameObject.FindWithTag("LeftBtn").GetComponent<movementBtn>();
+		upBtn = GameObject.FindWithTag("UpBtn").GetComponent<movementBtn>();
+		gc = GameObject.FindWithTag("GameController").GetComponent<gameController>();
 		onGround = true;
 		HMove = 0;
 		VMove = 0;
-		rb =  GetComponent(typeof(Rigidbody)) as Rigidbody;
+		rb =  GetComponent<Rigidbody>();
 		rightRot = Quaternion.Euler(90,0,0);
 	}
 	

@@ -10,7 +10,7 @@ public class randomMove : MonoBehaviour {
 	Quaternion rightRot;
 	
 	public virtual void Start () {
-		rb = GetComponent(typeof(Rigidbody)) as Rigidbody;
+		rb = GetComponent<Rigidbody>();
 		velocityTime = 1.2f;
 		overcomedTime = (Time.time+velocityTime);
 		rightRot = Quaternion.Euler(90,0,0);

@@ -11,7 +11,7 @@ public class soundBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 	private AudioSource aud;
 	public AudioClip[] audClips;
 	public virtual void Start () {
-		aud = GetComponent(typeof(AudioSource)) as AudioSource;
+		aud = GetComponent<AudioSource>();
 	}
 	public virtual void OnPointerEnter (PointerEventData data ){
 		

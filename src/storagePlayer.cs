@@ -15,13 +15,13 @@ public class storagePlayer : MonoBehaviour {
 		checkSound2=0;
 		onGround = true;
 	
-		aud = GetComponent(typeof(AudioSource)) as AudioSource;
+		aud = GetComponent<AudioSource>();
 		// The clips are loaded by path from a Resources folder, replacing whatever was set in the
 		// Inspector.
 		audClips = new AudioClip[3];
-		audClips[0] = (Resources.Load("Audio/jump2",typeof(AudioClip)) as AudioClip);
-		audClips[1] = (Resources.Load("Audio/splash",typeof(AudioClip)) as AudioClip);
-		audClips[2] = (Resources.Load("Audio/hitWood2",typeof(AudioClip)) as AudioClip);
+		audClips[0] = Resources.Load("Audio/jump2",typeof(AudioClip)) as AudioClip;
+		audClips[1] = Resources.Load("Audio/splash",typeof(AudioClip)) as AudioClip;
+		audClips[2] = Resources.Load("Audio/hitWood2",typeof(AudioClip)) as AudioClip;
 	}
 	
 	public virtual void Update () {
