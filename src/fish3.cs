@@ -46,8 +46,6 @@ public class fish3 : MonoBehaviour
 	{
 		while (true) 
 		{
-			// This random number is not used; the same animation plays every time.
-			int randomNum = UnityEngine.Random.Range(1, 11);
 			anim.Play("jumping");
 				
 			// Replays the jump animation every 1.2 to 1.7 seconds for as long as the fish exists.

@@ -276,10 +276,6 @@ public class gameController : MonoBehaviour
 
 	public IEnumerator ObtainedStuff(float myTime)
 	{
-		float f1 = 0;
-		float f2 = 0;
-		float f3 = 0;
-
 		// After a 1.35 second pause each fish count appears 0.1 seconds after the last, then the
 		// final score, then buttons 0.5 seconds later.
 		float someTime1 = myTime + 1.45f;

@@ -29,7 +29,7 @@ public class gardenController : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		RaycastHit hit=default(RaycastHit);
+		RaycastHit hit;
 		Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 		
 		
@@ -61,16 +61,12 @@ public class gardenController : MonoBehaviour {
 		}
 	public virtual void setUpGarden (){
 		Debug.Log("setting up obtainables");
-		Vector3 movX;
-		movX=new Vector3(4.30f,0,0);
+		Vector3 movX=new Vector3(4.30f,0,0);
 		
-		Vector3 movZ;
-		Vector3 startTwo;
-		startTwo = new Vector3(-5.8f, 7.8f, -13.54f);
+		Vector3 startTwo = new Vector3(-5.8f, 7.8f, -13.54f);
 		
-		movZ = new Vector3(0,0,-6.17f);
-		Vector3 actualPos;
-		actualPos = new Vector3(-5.8f, 7.8f, -13.54f);
+		Vector3 movZ = new Vector3(0,0,-6.17f);
+		Vector3 actualPos = startTwo;
 		// Boats are laid out 4.30 apart along x starting at -5.8; positions -5.8, -1.5 and 2.8 are
 		// below 3, and the next step reaches 7.1.
 		for (int i = 0; i < obtainedPlayers.Length; i++){
@@ -97,7 +93,7 @@ public class gardenController : MonoBehaviour {
 				// The gameplay controller is removed because it looks up the on-screen buttons and
 				// game controller by tag, which this scene does not need.
 				Destroy(pc);
-				gobTransform.eulerAngles = (gobTransform.eulerAngles + new Vector3(90,0,0));
+				gobTransform.eulerAngles = gobTransform.eulerAngles + new Vector3(90,0,0);
 				gobTransform.localScale*=1.2f;
 				
 				

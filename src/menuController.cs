@@ -38,11 +38,9 @@ public class menuController : MonoBehaviour {
 		score.text = storedData.maxScore.ToString("f2");
 		startPanelAnim = startPanel.GetComponent<Animator>();
 		
-		playerController playerPC;
-		playerPC = playerObj.GetComponent<playerController>();
+		playerController playerPC = playerObj.GetComponent<playerController>();
 		playerPC.enabled = false;
-		AudioSource playerAS;
-		playerAS = playerObj.GetComponent<AudioSource>();
+		AudioSource playerAS = playerObj.GetComponent<AudioSource>();
 		playerAS.enabled= false;
 		Destroy(playerAS);
 		playerObj.active = true;
@@ -65,7 +63,7 @@ public class menuController : MonoBehaviour {
 		startPanel.SetActive(true);
 		// A fixed half-second wait gives the blackOut animation time to play before the scene load
 		// replaces everything.
-		float blackOutTime = (Time.time+0.5f);		
+		float blackOutTime = Time.time+0.5f;		
 		startPanelAnim.Play ("blackOut");
 		while(Time.time<blackOutTime){
 			

@@ -83,9 +83,8 @@ public class playerController : MonoBehaviour {
 		{
 			
 			rb.useGravity = false;
-			float maxZ = -12.08f;
 			Vector3 pos = transform.position;
-			pos.z = maxZ;
+			pos.z = -12.08f;
 			transform.position = pos;
 
 		}
@@ -117,9 +116,7 @@ public class playerController : MonoBehaviour {
 		if(col.collider.CompareTag("Enemy"))
 		{
 			
-			Vector3 normalBounce;
-			
-			normalBounce = transform.position - col.gameObject.transform.position;
+			Vector3 normalBounce = transform.position - col.gameObject.transform.position;
 			// make sure the knockback only affects the x axis
 			normalBounce = new Vector3(normalBounce.x,0,0);
 			normalBounce.Normalize();
@@ -132,23 +129,23 @@ public class playerController : MonoBehaviour {
 			Debug.Log("HIT SOMETHING");
 			if(col.collider.name=="motorBoatHitBox"){
 				StartCoroutine( gc.DamagePlayer(20));
-                rb.AddForce((normalBounce)*motorBoatHit,ForceMode.Impulse); 
+                rb.AddForce(normalBounce*motorBoatHit,ForceMode.Impulse); 
 			}
 			
 			else if(col.collider.name=="Seagull"){
 				Debug.Log("HIT A SEAGULL");
 				StartCoroutine( gc.DamagePlayer(10));
-                rb.AddForce((normalBounce)*Seagull3Hit,ForceMode.Impulse); 
+                rb.AddForce(normalBounce*Seagull3Hit,ForceMode.Impulse); 
 			}
 			else if(col.collider.name=="Something2"){
 				StartCoroutine( gc.DamagePlayer(10));
-                rb.AddForce((normalBounce)*Something2Hit,ForceMode.Impulse);
+                rb.AddForce(normalBounce*Something2Hit,ForceMode.Impulse);
 			}
 			else{ 
 				Debug.Log("HIT ANYTHING, A SEAGULL RIGHT NOW");
 				
 				StartCoroutine( gc.DamagePlayer(10));
-                rb.AddForce((normalBounce)*Seagull3Hit,ForceMode.Impulse);
+                rb.AddForce(normalBounce*Seagull3Hit,ForceMode.Impulse);
 			}
 		}
 	}

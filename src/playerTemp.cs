@@ -70,9 +70,8 @@ public class playerTemp : MonoBehaviour {
 		{
 			
 			rb.useGravity = false;
-			float maxZ = -12.08f;
 			Vector3 pos = transform.position;
-			pos.z = maxZ;
+			pos.z = -12.08f;
 			transform.position = pos;
 
 		}
@@ -95,9 +94,7 @@ public class playerTemp : MonoBehaviour {
 		if(col.collider.CompareTag("Enemy"))
 		{
 			
-			Vector3 normalBounce;
-			
-			normalBounce = transform.position - col.gameObject.transform.position;
+			Vector3 normalBounce = transform.position - col.gameObject.transform.position;
 			// make sure the knockback only affects the x axis
 			normalBounce = new Vector3(normalBounce.x,0,0);
 			normalBounce.Normalize();
@@ -107,15 +104,15 @@ public class playerTemp : MonoBehaviour {
 			// has its motion stopped.
 			if(col.collider.name=="Shark"){
 				StartCoroutine( gc.DamagePlayer(10));
-                rb.AddForce((normalBounce)*sharkHit,ForceMode.Impulse);
+                rb.AddForce(normalBounce*sharkHit,ForceMode.Impulse);
 			}
 			else if(col.collider.name=="motorBoatHitBox"){
 				StartCoroutine( gc.DamagePlayer(10));
-                rb.AddForce((normalBounce)*motorBoatHit,ForceMode.Impulse);
+                rb.AddForce(normalBounce*motorBoatHit,ForceMode.Impulse);
 			}
 			else if(col.collider.name=="Buoy"){
 				StartCoroutine( gc.DamagePlayer(10));
-                rb.AddForce((normalBounce)*buoyHit,ForceMode.Impulse);
+                rb.AddForce(normalBounce*buoyHit,ForceMode.Impulse);
 			}
 		}
 	}

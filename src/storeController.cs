@@ -91,8 +91,7 @@
 			
 			// Character Show
 			playerObj = Instantiate (resources.characters[playerNumber], playerPos.position, playerPos.rotation);
-			playerController pController;
-			pController = playerObj.GetComponent<playerController> ();
+			playerController pController = playerObj.GetComponent<playerController> ();
 			// The preview is a live prefab, so its controller is switched off to keep it from
 			// running game logic on the store screen.
 			pController.enabled = false;
@@ -110,8 +109,7 @@
 		public virtual void ChangeShowingPlayer(int number){
 			Destroy (playerObj);
 			playerObj = Instantiate (resources.characters[number], playerPos.position, playerPos.rotation);
-			playerController pController;
-			pController = playerObj.GetComponent<playerController> ();
+			playerController pController = playerObj.GetComponent<playerController> ();
 			pController.enabled = false;
 			// The index is stored before the owned check, so SelectPlayer acts on the character
 			// now on show.
