@@ -274,32 +274,32 @@ public class gameController : MonoBehaviour
 
 
 
-	public IEnumerator ObtainedStuff(float myTime)
+	public IEnumerator ObtainedStuff(float lossTime)
 	{
 		// After a 1.35 second pause each fish count appears 0.1 seconds after the last, then the
 		// final score, then buttons 0.5 seconds later.
-		float someTime1 = myTime + 1.45f;
-		float someTime2 = myTime + 1.55f;
-		float someTime3 = myTime + 1.65f;
+		float result1End = lossTime + 1.45f;
+		float result2End = lossTime + 1.55f;
+		float result3End = lossTime + 1.65f;
 
-		while (Time.time < myTime + 1.35f)
+		while (Time.time < lossTime + 1.35f)
 		{
 			yield return null;
 		}
 
-		while (Time.time < someTime1)
+		while (Time.time < result1End)
 		{
 			result1.text = "x " + fish1Count.ToString();
 			yield return null;
 		}
 
-		while (Time.time < someTime2) 
+		while (Time.time < result2End) 
 		{	
 			result2.text = "x " + fish2Count.ToString();
 			yield return null;
 		}
 
-		while (Time.time < someTime3)
+		while (Time.time < result3End)
 		{	
 			result3.text = "x " + fish3Count.ToString();
 			yield return null;
@@ -308,8 +308,8 @@ public class gameController : MonoBehaviour
 		finalScoreText.text = scoredPoints.ToString("f2");
 		finalScoreObj.SetActive(true);
 
-		float myTime2 = Time.time + .5f;
-		while (Time.time < myTime2) 
+		float buttonsTime = Time.time + .5f;
+		while (Time.time < buttonsTime) 
 		{
 			yield return null;
 		}

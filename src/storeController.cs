@@ -193,11 +193,11 @@
 				}
 				// Any earlier mark is destroyed first, so only one selection mark exists.
 				actualMark = Instantiate (resources.Other[0], Vector3.zero, Quaternion.identity);
-				RectTransform butt = characterButtons [playerNumber].GetComponent<RectTransform> ();
-				RectTransform mRect = actualMark.GetComponent<RectTransform> ();
+				RectTransform buttonRect = characterButtons [playerNumber].GetComponent<RectTransform> ();
+				RectTransform markRect = actualMark.GetComponent<RectTransform> ();
 				// worldPositionStays false makes the mark take the button's local layout instead
 				// of keeping the zero world position.
-				mRect.SetParent (butt, false);
+				markRect.SetParent (buttonRect, false);
 				costObj.active = false;
 				storedData.selectedPlayer = playerNumber;
 				storedData.Save();
