@@ -208,7 +208,7 @@
 					fishesAmount[0] = fishesAmount[0] - 5;
 					fishesAmount[1] = fishesAmount[1] - 3;
 					fishesAmount[2] = fishesAmount[2] - 2;
-					storedData.obtainedPlayers[1] = 1;
+					storedData.obtainedPlayers[playerNumber] = 1;
 					selectText.text = "Select";
 					storedData.Save();
 					fish1Text.text = "x "+fishesAmount[0];
@@ -217,7 +217,7 @@
 					costObj.active = false;
 					// The lock object for this index must still exist. checkLocks destroys locks
 					// only for characters already owned at Start.
-					Animator lockAnim = locks[1].GetComponent<Animator>();
+					Animator lockAnim = locks[playerNumber].GetComponent<Animator>();
 					lockAnim.Play("opened");
 				}
 			}else if(playerNumber == 2){
@@ -226,13 +226,13 @@
 					fishesAmount[1] = fishesAmount[1] - 6;
 					fishesAmount[2] = fishesAmount[2] - 4;
 					selectText.text = "Select";
-					storedData.obtainedPlayers[2] = 1;
+					storedData.obtainedPlayers[playerNumber] = 1;
 					storedData.Save();
 					fish1Text.text = "x "+fishesAmount[0];
 					fish2Text.text = "x "+fishesAmount[1];
 					fish3Text.text = "x "+fishesAmount[2];
 					costObj.active = false;
-					Animator lockAnim = locks[2].GetComponent<Animator>();
+					Animator lockAnim = locks[playerNumber].GetComponent<Animator>();
 					lockAnim.Play("opened");
 				}
 			}else if(playerNumber == 3){
@@ -241,13 +241,13 @@
 					fishesAmount[1] = fishesAmount[1] - 9;
 					fishesAmount[2] = fishesAmount[2] - 6;
 					selectText.text = "Select";
-					storedData.obtainedPlayers[3] = 1;
+					storedData.obtainedPlayers[playerNumber] = 1;
 					storedData.Save();
 					fish1Text.text = "x "+fishesAmount[0];
 					fish2Text.text = "x "+fishesAmount[1];
 					fish3Text.text = "x "+fishesAmount[2];
 					costObj.active = false;
-					Animator lockAnim = locks[3].GetComponent<Animator>();
+					Animator lockAnim = locks[playerNumber].GetComponent<Animator>();
 					lockAnim.Play("opened");
 				}
 			}else if(playerNumber == 4){
@@ -256,13 +256,13 @@
 					fishesAmount[1] = fishesAmount[1] - 12;
 					fishesAmount[2] = fishesAmount[2] - 8;
 					selectText.text = "Select";
-					storedData.obtainedPlayers[4] = 1;
+					storedData.obtainedPlayers[playerNumber] = 1;
 					storedData.Save();
 					fish1Text.text = "x "+fishesAmount[0];
 					fish2Text.text = "x "+fishesAmount[1];
 					fish3Text.text = "x "+fishesAmount[2];
 					costObj.active = false;
-					Animator lockAnim = locks[4].GetComponent<Animator>();
+					Animator lockAnim = locks[playerNumber].GetComponent<Animator>();
 					lockAnim.Play("opened");
 				}
 			}else if(playerNumber == 5){
@@ -271,13 +271,13 @@
 					fishesAmount[1] = fishesAmount[1] - 15;
 					fishesAmount[2] = fishesAmount[2] - 10;
 					selectText.text = "Select";
-					storedData.obtainedPlayers[5] = 1;
+					storedData.obtainedPlayers[playerNumber] = 1;
 					storedData.Save();
 					fish1Text.text = "x "+fishesAmount[0];
 					fish2Text.text = "x "+fishesAmount[1];
 					fish3Text.text = "x "+fishesAmount[2];
 					costObj.active = false;
-					Animator lockAnim = locks[5].GetComponent<Animator>();
+					Animator lockAnim = locks[playerNumber].GetComponent<Animator>();
 					lockAnim.Play("opened");
 				}
 			}else if(playerNumber == 6){
@@ -286,13 +286,13 @@
 					fishesAmount[1] = fishesAmount[1] - 18;
 					fishesAmount[2] = fishesAmount[2] - 12;
 					selectText.text = "Select";
-					storedData.obtainedPlayers[6] = 1;
+					storedData.obtainedPlayers[playerNumber] = 1;
 					storedData.Save();
 					fish1Text.text = "x "+fishesAmount[0];
 					fish2Text.text = "x "+fishesAmount[1];
 					fish3Text.text = "x "+fishesAmount[2];
 					costObj.active = false;
-					Animator lockAnim = locks[6].GetComponent<Animator>();
+					Animator lockAnim = locks[playerNumber].GetComponent<Animator>();
 					lockAnim.Play("opened");
 				}
 			}
