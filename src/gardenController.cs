@@ -10,14 +10,11 @@ public class gardenController : MonoBehaviour {
 	private dataPersistance storedData;
 	private gameResources resources;
 	private int[] obtainedPlayers;
-	public float range;
+	public float range = 100.0f;
 	public GameObject pointedBoat;
 	public Vector3 actualPoint;
 	public GameObject startPanel;
 
-	public gardenController(){
-		range = 100.0f;
-	}
 	public virtual void Start () {
 		storedData = GameObject.FindWithTag("dataPersistance").GetComponent<dataPersistance>();
 		resources = GameObject.FindGameObjectWithTag("GameResources").GetComponent<gameResources>();
@@ -134,5 +131,4 @@ public class gardenController : MonoBehaviour {
 	public virtual void BackToMenu(){
 		StartCoroutine( BlackOut() );
 	}
-	public virtual void Main(){}
 }

@@ -86,5 +86,4 @@ public class menuController : MonoBehaviour {
 		startPanel.SetActive(false);
 	}
 	
-	public virtual void Main(){}
 }

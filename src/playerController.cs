@@ -164,5 +164,4 @@ public class playerController : MonoBehaviour {
 			this.enabled = false;
 		}
 	}
-	public virtual void Main(){}
 }

@@ -127,5 +127,4 @@ public class playerTemp : MonoBehaviour {
 		}
 		
 	}
-	public virtual void Main(){}
 }

@@ -35,5 +35,4 @@ public class randomMove : MonoBehaviour {
 	}
 	
 	
-	public virtual void Main(){}
 }

@@ -16,5 +16,4 @@ public class scrollableBG : MonoBehaviour {
 		transform.position = startPosition +Vector3.left * newPosition;
 	}
 	
-	public virtual void Main(){}
 }

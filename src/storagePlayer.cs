@@ -47,5 +47,4 @@ public class storagePlayer : MonoBehaviour {
 		}
 		
 	}
-	public virtual void Main(){}
 }
