@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules, branches and error paths the jobs rest on.
+// The rules, branches and error paths that the game rests on.
 public class RuleTests
 {
 	[Serializable]

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of the design's list, through the example's levels and the stand-in's frame loop.
-public class JobTests
+// One test for each thing the game does, through the example's levels and the stand-in's frame loop.
+public class GameTests
 {
 	static readonly string[] keptTags = { "dataPersistance", "GameResources", "AddsManager" };
 
